@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class LevelCheck : MonoBehaviour {
+
+	public int  tagging;
+	public bool isLocked = true;
+
+	void Start () {
+	}
+}

@@ -128,7 +128,7 @@ public class EnemyFireManager : MonoBehaviour {
 				GameObject.FindGameObjectWithTag("Player").GetComponent<FPSPlayer>().ApplyDamage(2);
 			}
 			// this soldier type fires a single shot per burst.
-			if(soldier.soldierType == EnemySoldier.SoldierType.Sample1){
+			if(soldier.soldierType == EnemySoldier.SoldierType.Sniper){
 				burstTimer.Stop();
 				fireTimer.ResetTimer();
 				fireTimer.StartTimer();

@@ -177,9 +177,9 @@ public class GamePlay : MonoBehaviour
 			PlayerGUIComponent.MoveLeftButton.gameObject.SetActive(true);
 			if (!isTutorialEnabled) {
 				CalculateTime();
-				// The display shows the seconds without a leading zero, so 1 minute and 5 seconds
-				// left shows as "1:5".
-				PlayerGUIComponent.GamePlayTimeText.text = mm + ":" + (ss - seconds);
+				// The seconds are padded to two digits, so 1 minute and 5 seconds left shows as
+				// "1:05".
+				PlayerGUIComponent.GamePlayTimeText.text = mm + ":" + (ss - seconds).ToString("00");
 				// This adds minutes to seconds, so it reaches 0 only when both parts are 0; for
 				// example mm 0 with 1 second left gives 1, which is not yet over.
 				if (mm + (ss - seconds) <= 0) {
@@ -239,7 +239,7 @@ public class GamePlay : MonoBehaviour
 			{
 				if (isHeadShot) {
 					EnemyReference.deathReason = EnemySoldier.EnemyDeathReason.Headshot;
-					if(GameConstants.SELECTED_MISSION_TYPE == GameConstants.MISSION_TYPE.KILLZONE )
+					if(GameConstants.SELECTED_MISSION_TYPE == GameConstants.MISSION_TYPE.KILL_ZONE )
 					{
 					PlayerGUIComponent.headshotCashValue += RegionSelectionScript.headshotPrice[GameConstants.LEVEL_NO-1];
 					}
@@ -469,7 +469,7 @@ public class GamePlay : MonoBehaviour
 		// TOTAL_KILLZONE_MISSIONS.
 		GameConstants.LEVEL_NO++;
 
-		if (GameConstants.SELECTED_MISSION_TYPE == GameConstants.MISSION_TYPE.KILLZONE) {
+		if (GameConstants.SELECTED_MISSION_TYPE == GameConstants.MISSION_TYPE.KILL_ZONE) {
 			GameConstants.LEVEL_NO = Mathf.Clamp (GameConstants.LEVEL_NO, 0, GameConstants.TOTAL_KILLZONE_MISSIONS);
 			PlayerPrefs.SetInt ("completed_killzone_missions", GameConstants.LEVEL_NO);
 			PlayerPrefs.Save ();
@@ -547,7 +547,7 @@ public class GamePlay : MonoBehaviour
 		GameConstants.GOLD_BAR_REWARD_COUNT = 0;
 		GameConstants.isMissionCompleted = false;
 		MissionFailedSoundObj.PlayDelayed (2);
-		MissionFailedSoundObj.PlayDelayed (2.5f);
+		MissionFailedSoundObj2.PlayDelayed (2.5f);
 
 		GameLevelManagerComponent.StopAreas ();
 

@@ -72,9 +72,9 @@ public class MissionScene
 		EnemySoldier.EnemyState hide = EnemySoldier.EnemyState.RunAndHide, fire = EnemySoldier.EnemyState.RunAndFire;
 		scene.Soldiers = area.enemySoldiers = new EnemySoldier[]
 		{
-			Soldier("Soldier1", new Vector3(-6f, 0f, 34f), EnemySoldier.SoldierType.Rifle, new EnemySoldier.EnemyState[] { hide, fire, EnemySoldier.EnemyState.RunOut }, new float[] { 4f, 6f, 5f }),
-			Soldier("Soldier2", new Vector3(0f, 0f, 38f), EnemySoldier.SoldierType.Sniper, new EnemySoldier.EnemyState[] { fire, hide }, new float[] { 8f, 4f }),
-			Soldier("Soldier3", new Vector3(6f, 0f, 34f), EnemySoldier.SoldierType.Rifle, new EnemySoldier.EnemyState[] { hide, fire }, new float[] { 5f, 8f })
+			Soldier("Soldier1", new Vector3(-6f, 0f, 34f), EnemySoldier.SoldierType.Rifle, new EnemySoldier.EnemyState[] { hide, fire, EnemySoldier.EnemyState.RunOut }, new float[] { 4f, 14f, 5f }),
+			Soldier("Soldier2", new Vector3(0f, 0f, 38f), EnemySoldier.SoldierType.Sniper, new EnemySoldier.EnemyState[] { fire, hide }, new float[] { 14f, 4f }),
+			Soldier("Soldier3", new Vector3(6f, 0f, 34f), EnemySoldier.SoldierType.Rifle, new EnemySoldier.EnemyState[] { hide, fire }, new float[] { 5f, 14f })
 		};
 		return scene;
 	}
@@ -141,7 +141,7 @@ public class MissionScene
 		dialog.headshotCashText = SceneKit.Text("HeadshotCash", d, 600f, 400f, "");
 		dialog.otherBonusCashText = SceneKit.Text("GoldBars", d, 600f, 360f, "");
 		dialog.objectiveTotalMissionCashText = SceneKit.Text("TotalCash", d, 600f, 320f, "");
-		dialog.timeupObject = SceneKit.Pointer("TimeUp", d, 480f, 500f);
+		dialog.timeupObject = SceneKit.Pointer("TimeUp", t, 480f, 500f);
 		dialog.timeupObject.SetActive(false);
 		dialog.SuccessBg = SceneKit.Text("SuccessBg", d, 480f, 540f, "MISSION COMPLETE").gameObject;
 		dialog.FailedBg = SceneKit.Text("FailedBg", d, 480f, 540f, "MISSION FAILED").gameObject;

@@ -426,7 +426,6 @@ namespace UnityEngine
 		}
 
 		public void SetPixel(int x, int y, Color color) { pixels[y * w + x] = color; }
-		public Color GetPixel(int x, int y) { return pixels[y * w + x]; }
 		public void Apply() { }
 	}
 

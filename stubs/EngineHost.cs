@@ -450,7 +450,7 @@ namespace UnityEngine
 		// them); the engine's own components keep all but their [NonSerialized] running state.
 		static void CopyFields(Object from, Object to, Dictionary<Object, Object> map)
 		{
-			for (Type t = from.GetType(); t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour); t = t.BaseType)
+			for (Type t = from.GetType(); t != typeof(Component); t = t.BaseType)
 			{
 				bool engine = t.Assembly == typeof(World).Assembly;
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))

@@ -250,8 +250,6 @@ namespace UnityEngine
 			World.Advance(co);
 			return co;
 		}
-
-		public void StopAllCoroutines() { World.coroutines.RemoveAll(c => c.owner == this); }
 	}
 
 	public class YieldInstruction { }
@@ -309,7 +307,6 @@ namespace UnityEngine
 		public Vector3 lossyScale { get { return parentTransform == null ? localScl : Vector3.Scale(parentTransform.lossyScale, localScl); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }

@@ -18,7 +18,6 @@ namespace UnityEngine
 		public static float deltaTime { get { return World.inFixedStep ? fixedDeltaTime : World.deltaTime; } }
 		public static float timeSinceLevelLoad { get { return time; } }
 		public static float realtimeSinceStartup { get { return (float)World.realTime; } }
-		public static int frameCount { get { return World.frame; } }
 	}
 
 	public enum TouchPhase
@@ -34,7 +33,6 @@ namespace UnityEngine
 	{
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
@@ -184,8 +182,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { Values[key] = value; }
 		public static void SetFloat(string key, float value) { Values[key] = value; }
 		public static void SetString(string key, string value) { Values[key] = value; }
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteAll() { Values.Clear(); }
 
 		public static void Save()
 		{

@@ -67,12 +67,10 @@ public abstract class GameTest : IDisposable
 
 	protected static void Wait(float seconds) { EngineHost.Seconds(seconds); }
 
-	protected static void Click(float x, float y) { Program.Click(x, y); }
-
 	protected static void Click(DialogButton button)
 	{
 		Vector3 p = button.cam.WorldToScreenPoint(button.transform.position);
-		Click(p.x, p.y);
+		Program.Click(p.x, p.y);
 	}
 
 	protected static void Press(KeyCode key)

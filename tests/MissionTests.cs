@@ -12,12 +12,18 @@ public class MissionTests : GameTest
 
 	static T[] All<T>() where T : Component { return Object.FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
 
-	// Aims at the soldier's head before the start, starts, fires, and waits out the kill shot.
-	static void KillShot(MissionScene scene, EnemySoldier target)
+	// Aims before the start (the soldiers stand still until then), starts, and fires.
+	static void StartAndFire(MissionScene scene, Vector3 point)
 	{
-		Aim(Head(target));
+		Aim(point);
 		Click(scene.StartButton);
 		Press(KeyCode.F);
+	}
+
+	// Fires the last kill needed at the soldier's head and waits out the kill shot.
+	static void KillShot(MissionScene scene, EnemySoldier target)
+	{
+		StartAndFire(scene, Head(target));
 		Wait(80f);
 	}
 
@@ -65,9 +71,7 @@ public class MissionTests : GameTest
 	{
 		MissionScene scene = Mission(2, KillZone, false);
 		EnemySoldier first = scene.Soldiers[1], second = scene.Soldiers[0];
-		Aim(Head(first));
-		Click(scene.StartButton);
-		Press(KeyCode.F);
+		StartAndFire(scene, Head(first));
 		Assert.Equal(-2f, first.Health);
 		Assert.True(first.isDestroyed);
 		Assert.Equal(100, scene.PlayerGUI.headshotCashValue);
@@ -92,9 +96,7 @@ public class MissionTests : GameTest
 	{
 		MissionScene scene = Mission(1, KillZone, false);
 		EnemySoldier target = scene.Soldiers[1];
-		Aim(Head(target));
-		Click(scene.StartButton);
-		Press(KeyCode.F);
+		StartAndFire(scene, Head(target));
 		Assert.Equal(0.05f, Time.timeScale);
 		Wait(5f);
 		Bullet bullet = All<Bullet>().Single();
@@ -122,9 +124,7 @@ public class MissionTests : GameTest
 	{
 		MissionScene scene = Mission(5, KillZone, false);
 		EnemySoldier target = scene.Soldiers[1];
-		Aim(Body(target));
-		Click(scene.StartButton);
-		Press(KeyCode.F);
+		StartAndFire(scene, Body(target));
 		Press(KeyCode.F);
 		Assert.True(target.isDestroyed);
 		Wait(2.5f);

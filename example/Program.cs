@@ -17,6 +17,12 @@ public static class Program
 			// What the mission selection screen sets before it loads the mission.
 			GameConstants.LEVEL_NO = args.Length > 1 ? int.Parse(args[1]) : 1;
 			GameConstants.SELECTED_MISSION_TYPE = args.Length > 2 && args[2] == "support" ? GameConstants.MISSION_TYPE.SUPPORT_ZONE : GameConstants.MISSION_TYPE.KILL_ZONE;
+			if (args.Length > 2 && args[2] == "tutorial")
+			{
+				// What the main menu and the tutorial's screens set before the tutorial's mission.
+				GameConstants.IS_TUTORIAL_ENABLED = true;
+				GameConstants.TUTORIAL_TAG = 7;
+			}
 			MissionScene.Build();
 		}
 		else if (mode == "menu")
@@ -25,7 +31,7 @@ public static class Program
 		}
 		else
 		{
-			Console.WriteLine("usage: example mission [LEVEL] [support] | example menu   (commands on standard input)");
+			Console.WriteLine("usage: example mission [LEVEL] [support|tutorial] | example menu   (commands on standard input)");
 			return 1;
 		}
 		EngineHost.Frame();

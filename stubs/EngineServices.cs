@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -158,8 +157,7 @@ namespace UnityEngine
 						foreach (string line in File.ReadAllLines(FilePath))
 						{
 							string[] parts = line.Split('\t');
-							string text = Encoding.UTF8.GetString(Convert.FromBase64String(parts[2]));
-							values[parts[1]] = parts[0] == "i" ? int.Parse(text, CultureInfo.InvariantCulture) : parts[0] == "f" ? (object)float.Parse(text, CultureInfo.InvariantCulture) : text;
+							values[parts[1]] = parts[0] == "i" ? int.Parse(parts[2], CultureInfo.InvariantCulture) : (object)float.Parse(parts[2], CultureInfo.InvariantCulture);
 						}
 					}
 				}
@@ -177,20 +175,15 @@ namespace UnityEngine
 		public static int GetInt(string key, int defaultValue) { return Get(key, defaultValue); }
 		public static float GetFloat(string key) { return Get(key, 0f); }
 		public static float GetFloat(string key, float defaultValue) { return Get(key, defaultValue); }
-		public static string GetString(string key) { return Get(key, string.Empty); }
-		public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
 		public static void SetInt(string key, int value) { Values[key] = value; }
 		public static void SetFloat(string key, float value) { Values[key] = value; }
-		public static void SetString(string key, string value) { Values[key] = value; }
 
 		public static void Save()
 		{
 			List<string> lines = new List<string>();
 			foreach (KeyValuePair<string, object> pair in Values)
 			{
-				string kind = pair.Value is int ? "i" : pair.Value is float ? "f" : "s";
-				string text = Convert.ToString(pair.Value, CultureInfo.InvariantCulture);
-				lines.Add(kind + "\t" + pair.Key + "\t" + Convert.ToBase64String(Encoding.UTF8.GetBytes(text)));
+				lines.Add((pair.Value is int ? "i" : "f") + "\t" + pair.Key + "\t" + Convert.ToString(pair.Value, CultureInfo.InvariantCulture));
 			}
 			Directory.CreateDirectory(folder);
 			File.WriteAllLines(FilePath, lines);

@@ -193,6 +193,26 @@ public class MissionTests : GameTest
 	}
 
 	[Fact]
+	public void TheTutorialsMissionStartsAtOnceWithNoClockAndNoAlert()
+	{
+		GameConstants.IS_TUTORIAL_ENABLED = true;
+		GameConstants.TUTORIAL_TAG = 7;
+		MissionScene scene = Mission(1, KillZone, false);
+		Vector3 before = scene.Soldiers[0].transform.position;
+		string clock = scene.PlayerGUI.GamePlayTimeText.text;
+		Assert.False(scene.GamePlay.beginScreen.gameObject.activeSelf);
+		Assert.False(scene.PlayerGUI.GamePlayTimeText.gameObject.activeSelf);
+		Assert.False(scene.PlayerGUI.pauseButton.gameObject.activeInHierarchy);
+		Assert.True(scene.GamePlay.TutorialButtons[0].activeSelf);
+		Shoot(scene, Body(scene.Soldiers[1]));
+		Assert.Equal(3f, scene.Soldiers[1].Health);
+		Wait(5f);
+		Assert.DoesNotContain(scene.Soldiers, s => s.isAlerted);
+		Assert.NotEqual(before, scene.Soldiers[0].transform.position);
+		Assert.Equal(clock, scene.PlayerGUI.GamePlayTimeText.text);
+	}
+
+	[Fact]
 	public void SoldiersPatrolAlertByDistanceAndPauseAndResume()
 	{
 		MissionScene scene = Mission(1, KillZone, true);

@@ -220,7 +220,7 @@ public class Bullet : MonoBehaviour {
 			Destroy(clone, 3);
 			iTween.ScaleTo(clone, iTween.Hash("scale", textMesh.transform.localScale * 0.8f, "time", 0.2f,
 				                    "easetype", iTween.EaseType.easeInExpo));
-			iTween.PunchRotation(clone, iTween.Hash("z", 10, "time", 1, "easytype", iTween.EaseType.easeInExpo));
+			iTween.PunchRotation(clone, iTween.Hash("z", 10, "time", 1, "easetype", iTween.EaseType.easeInExpo));
 			iTween.MoveTo(clone, iTween.Hash("y", 8.0f, "islocal", true, "delay", 0.3f, "time", 2.0f));
 			iTween.FadeTo(clone, iTween.Hash("amount", 0, "delay", 2.0f, "time", 1.0f));
 		}

@@ -280,7 +280,7 @@ public class DialogButton : MonoBehaviour {
 				transform.localScale = new Vector3(newScaleXforImage,transform.localScale.y,transform.localScale.z);
 			}else{
 				//Sets the new scale while maintaining it's aspect ratio
-				transform.localScale = new Vector3(newScaleXforImage,newScaleYforImage1,transform.localScale.z);
+				transform.localScale = new Vector3(newScaleXforImage,newScaleYforImage,transform.localScale.z);
 			}
 		}
 		

@@ -107,6 +107,8 @@ public class EnemyFireManager : MonoBehaviour {
 			if(isStartedFiring){
 				soldier.GetArea().firingSoldiersCount++;
 				fireTimer.SetTimeDuration(fireTimeDuration);
+				// The burst restarts with each firing period; a single-shot soldier stops it.
+				burstTimer.StartTimer();
 			}else{
 				soldier.GetArea().firingSoldiersCount--;
 				fireTimer.SetTimeDuration(fireTimerDelay);
@@ -127,7 +129,7 @@ public class EnemyFireManager : MonoBehaviour {
 			if(Random.Range(0, 10) > 7){
 				GameObject.FindGameObjectWithTag("Player").GetComponent<FPSPlayer>().ApplyDamage(2);
 			}
-			// this soldier type fires a single shot per burst.
+			// this soldier type fires a single shot per firing period.
 			if(soldier.soldierType == EnemySoldier.SoldierType.Sniper){
 				burstTimer.Stop();
 				fireTimer.ResetTimer();

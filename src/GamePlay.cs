@@ -103,14 +103,14 @@ public class GamePlay : MonoBehaviour
 		Controllers = GameObject.Find("Controllers");
 
 		// Support missions replace the level targets with fixed ones: only rifle kills count, no
-		// headshot goals, and no escape limit.
+		// headshot goals, and no escape limit (an allowance that never runs out).
 		if (GameConstants.SELECTED_MISSION_TYPE == GameConstants.MISSION_TYPE.SUPPORT_ZONE) {
 			normalRifleKills = RegionSelectionScript.Support_normal_kill;
 			headshotKill = 0;
 			headshotsKillInRow = 0;
 			minutesTokill = 1;
 			secondsTokill = 30;
-			totalEscapeCount = 0;
+			totalEscapeCount = int.MaxValue;
 		}
 
 		soldiersEscaped = 0;
@@ -354,7 +354,7 @@ public class GamePlay : MonoBehaviour
 						Destroy ( text_HeadShot, 3f);
 
 						iTween.ScaleTo(text_HeadShot, iTween.Hash("scale", PlayerGUIComponent.text_headshot.transform.localScale * 0.8f, "time", 0.2f, "easetype", iTween.EaseType.easeInExpo));
-						iTween.PunchRotation(text_HeadShot,iTween.Hash("z",10,"time",1, "easytype", iTween.EaseType.easeInExpo));									
+						iTween.PunchRotation(text_HeadShot,iTween.Hash("z",10,"time",1, "easetype", iTween.EaseType.easeInExpo));									
 						iTween.MoveTo(text_HeadShot,iTween.Hash("y",8f,"islocal",true,"delay",.30f,"time",2f));								
 						iTween.FadeTo(text_HeadShot, iTween.Hash("amount", 0,"delay",2f,"time",1f));
 					}
@@ -410,7 +410,8 @@ public class GamePlay : MonoBehaviour
 	{
 
 		// totalEscapeCount is lowered when soldiers escape, so this runs only after at least one
-		// escape, and fails the mission once one or no soldier is left.
+		// escape, and fails the mission once one or no soldier is left; never in a support
+		// mission, whose allowance is above the table's.
 		if (totalEscapeCount < RegionSelectionScript.escapeCount[GameConstants.LEVEL_NO - 1])
 		{
 			Debug.Log( "EnemyDestroyCallBack: " + GameObject.FindGameObjectsWithTag("EnemySoldier").Length);

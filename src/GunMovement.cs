@@ -12,6 +12,8 @@ public class GunMovement : MonoBehaviour {
 	
 	private bool isTouchDown;
 	private float sx,sy;
+	// The finger that turns the gun; other fingers are left out until it lifts.
+	private int fingerId = -1;
 
 	float rotationX,rotationY;
 
@@ -40,6 +42,12 @@ public class GunMovement : MonoBehaviour {
 		
 				for (int i = 0; i < count; i++) {
 						Touch touch = Input.GetTouch (i);
+						if (touch.phase == TouchPhase.Began && fingerId < 0) {
+								fingerId = touch.fingerId;
+						}
+						if (touch.fingerId != fingerId) {
+								continue;
+						}
 			
 						if (touch.phase == TouchPhase.Began) {
 								OnTouchDown (touch.position);
@@ -47,8 +55,9 @@ public class GunMovement : MonoBehaviour {
 			
 						if (touch.phase == TouchPhase.Moved) {
 								OnTouchMoved (touch.position);
-						} else if (touch.phase == TouchPhase.Ended) {
+						} else if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) {
 								OnTouchUp (touch.position);
+								fingerId = -1;
 						}
 				}
 		

@@ -54,6 +54,11 @@ public class MainMenuScript : MonoBehaviour {
 		GooglePlayCenterWrapper.onSignInSucceededEvent += onSignInSucceededEventListener;
 	}
 
+	// The event is static: a destroyed menu must leave it.
+	void OnDestroy(){
+		GooglePlayCenterWrapper.onSignInSucceededEvent -= onSignInSucceededEventListener;
+	}
+
 	// Signed Into the Google Play Center OnListner
 	
 	public void onSignInSucceededEventListener(){	

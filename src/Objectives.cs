@@ -78,7 +78,7 @@ public class Objectives : MonoBehaviour {
 		missionArray[4].levelValues=new int[]{1,3,5};		
 		missionArray[5].levelValues=new int[]{1,5,3};
 		missionArray[6].levelValues=new int[]{1,3,2};
-		missionArray[7].levelValues=new int[]{3,1,2};
+		missionArray[7].levelValues=new int[]{1,5,3,2};
 		missionArray[8].levelValues=new int[]{1,2,3,1,2};
 		missionArray[9].levelValues=new int[]{3,1,2};
 		missionArray[10].levelValues=new int[]{4,1,2};

@@ -48,6 +48,12 @@ public class MenuTests : GameTest
 		scene = Menu();
 		Click(scene.MainMenu.playButton);
 		Assert.True(scene.Switcher.WeaponSelectionMainScreen.activeSelf);
+
+		// A menu that is gone no longer answers a sign-in.
+		Object.Destroy(scene.MainMenu);
+		Frames(1);
+		GooglePlayCenterWrapper.beginSignIn();
+		Assert.True(scene.MainMenu.SignInButton.GetActive());
 	}
 
 	[Fact]

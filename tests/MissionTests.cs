@@ -261,6 +261,16 @@ public class MissionTests : GameTest
 		Assert.True(flashed && painFaded);
 		Assert.Equal(scene.FPSPlayer.hitPoints / 100f, BarWidth(scene.PlayerGUI.HealthBar), 3);
 
+		// The sniper fires one shot a firing period, period after period.
+		Light sniper = scene.Soldiers[1].GetComponent<EnemyFireManager>().muzzleLight.GetComponent<Light>();
+		int shots = 0;
+		for (int i = 0; i < 20 * 60; i++)
+		{
+			Frames(1);
+			shots += sniper.enabled ? 1 : 0;
+		}
+		Assert.True(shots > 1);
+
 		scene.FPSPlayer.hitPoints = 1f;
 		for (int i = 0; i < 30 * 60 && !GameConstants.isGameOver; i++)
 		{
@@ -296,6 +306,14 @@ public class MissionTests : GameTest
 		Press(KeyCode.Z);
 		Wait(1f);
 		Assert.Equal(20f, scene.MainCamera.fieldOfView, 1);
+
+		// A second finger on the screen does not turn the view: 7 pixels of the first turn 1 degree.
+		float yaw = scene.MainCamera.transform.localEulerAngles.y;
+		EngineHost.Touches(new Touch { fingerId = 0, position = new Vector2(200f, 300f), phase = TouchPhase.Began }, new Touch { fingerId = 1, position = new Vector2(700f, 300f), phase = TouchPhase.Began });
+		Frames(1);
+		EngineHost.Touches(new Touch { fingerId = 0, position = new Vector2(207f, 300f), phase = TouchPhase.Moved }, new Touch { fingerId = 1, position = new Vector2(700f, 300f), phase = TouchPhase.Stationary });
+		Frames(1);
+		Assert.Equal(-1f, Mathf.DeltaAngle(yaw, scene.MainCamera.transform.localEulerAngles.y), 2);
 	}
 
 	[Fact]

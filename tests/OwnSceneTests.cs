@@ -198,6 +198,8 @@ public class OwnSceneTests : GameTest
 		Assert.Equal(new[] { 1, 3, 2 }, objectives.GetMissionValues());
 		objectives.NextLevel();
 		Assert.False(level.activeSelf);
+		GameConstants.LEVEL_NO = 7;
+		Assert.Equal(new[] { 1, 5, 3, 2 }, objectives.GetMissionValues());
 	}
 
 	[Fact]

@@ -84,6 +84,17 @@ public class RuleTests : GameTest
 		scene.GamePlay.EnemyOnDestroyCallback();
 		Wait(1.5f);
 		Assert.True(scene.PlayerGUI.gameoverDialog.FailedBg.activeInHierarchy);
+
+		// A support mission has no escape limit: two of its three soldiers run out and it goes on.
+		EngineHost.Clear();
+		scene = Mission(1, GameConstants.MISSION_TYPE.SUPPORT_ZONE, true);
+		for (int i = 0; i < 2; i++)
+		{
+			scene.Soldiers[i].isDestroyEmmediately = true;
+			scene.Soldiers[i].GetArea().EnemyEscapeCallback();
+		}
+		Wait(1.5f);
+		Assert.False(GameConstants.isGameOver || scene.PlayerGUI.gameoverDialog.gameObject.activeSelf);
 	}
 
 	[Fact]
@@ -209,5 +220,8 @@ public class RuleTests : GameTest
 		DialogButton wide = SceneKit.Button("Wide", hud, 600f, 320f, 200f, 100f);
 		Assert.Equal(1136f / 960f, wide.transform.localScale.x, 3);
 		Assert.Equal(1.2f * 1136f / 960f, wide.transform.localPosition.x, 3);
+		wide.maintainAspectRation = true;
+		wide.makeMultiresolution(true, false);
+		Assert.Equal(1136f / 960f, wide.transform.localScale.y, 3);
 	}
 }

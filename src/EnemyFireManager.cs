@@ -55,6 +55,12 @@ public class EnemyFireManager : MonoBehaviour {
 		                                               muzzleFlash.transform.localScale.z);
 	}
 
+	void OnDestroy(){
+		Destroy(fireStartTimer.gameObject);
+		Destroy(burstTimer.gameObject);
+		Destroy(fireTimer.gameObject);
+	}
+
 	public void Begin(){
 		fireStartTimer.StartTimer();
 		transform.GetComponent<EnemySoldier>().CrossFadeAnimation(soldier.shootAnimation.name, 0.3f);

@@ -167,6 +167,13 @@ public class EnemySoldier : MonoBehaviour
 		{
 			this.curSpot.Release();
 		}
+		// After a run-out, prevSpot is still the hiding or firing spot held before it.
+		if (this.prevSpot)
+		{
+			this.prevSpot.Release();
+		}
+		UnityEngine.Object.Destroy(this.stateChangeTimer.gameObject);
+		UnityEngine.Object.Destroy(this.hitTimer.gameObject);
 	}
 
 	private void Start()

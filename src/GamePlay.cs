@@ -475,7 +475,8 @@ public class GamePlay : MonoBehaviour
 			PlayerPrefs.SetInt ("completed_killzone_missions", GameConstants.LEVEL_NO);
 			PlayerPrefs.Save ();
 
-			if (PlayerPrefs.GetInt ("completed_killzone_missions") == 10) {
+			// The saved value is the next level's number, so 11 means ten missions done.
+			if (PlayerPrefs.GetInt ("completed_killzone_missions") == 11) {
 				GooglePlayCenterWrapper.unlockAchievement (GooglePlayCenterWrapper.complete_10_missions.Trim());
 					Debug.Log ("*** Achievement ***  complete_10_missions   Unlocked");
 				GameConstants.GOLD_BAR_REWARD_COUNT = 3;
@@ -493,9 +494,9 @@ public class GamePlay : MonoBehaviour
 
 			}
 				PlayerPrefs.SetInt ("completed_support_missions", PlayerPrefs.GetInt ("completed_support_missions", 0) + 1);
-			// Difficulty rises with wins: damage goes up every 3rd win, and kills and pay go up
-			// every 4th. Random.Range with ints leaves out the upper bound, so damage rises by 1
-			// or 2 and health by 2 to 4.
+			// Difficulty rises with wins: damage goes up every 3rd win, kills and pay every 4th,
+			// and health every 5th. Random.Range with ints leaves out the upper bound, so damage
+			// rises by 1 or 2 and health by 2 to 4.
 			if (PlayerPrefs.GetInt ("completed_support_missions", 0) % 3 == 0) {
 				RegionSelectionScript.Support_DamageRequired += Random.Range (1, 3);
 			}
@@ -503,7 +504,7 @@ public class GamePlay : MonoBehaviour
 				RegionSelectionScript.Support_normal_kill += 1;
 					RegionSelectionScript.Support_missionSuccessPrice += 2;
 			}			
-			if (RegionSelectionScript.Support_enemyHealth % 5   == 0 ) {
+			if (PlayerPrefs.GetInt ("completed_support_missions", 0) % 5   == 0 ) {
 				RegionSelectionScript.Support_enemyHealth += Random.Range (2, 5);
 			}
 	

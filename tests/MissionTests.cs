@@ -184,9 +184,9 @@ public class MissionTests : GameTest
 	[Fact]
 	public void TenthCompletedMissionUnlocksItsAchievementAndThreeGoldBars()
 	{
-		MissionScene scene = Mission(9, KillZone, false);
+		MissionScene scene = Mission(10, KillZone, false);
 		KillShot(scene, scene.Soldiers[1]);
-		Assert.Equal(10, PlayerPrefs.GetInt("completed_killzone_missions"));
+		Assert.Equal(11, PlayerPrefs.GetInt("completed_killzone_missions"));
 		Assert.Contains(GooglePlayCenterWrapper.complete_10_missions, GooglePlayCenterWrapper.UnlockedAchievements);
 		Assert.Equal(3, PlayerPrefs.GetInt("totalgold"));
 		Assert.Equal("3", scene.PlayerGUI.gameoverDialog.otherBonusCashText.text);

@@ -98,7 +98,7 @@ public class RuleTests : GameTest
 	}
 
 	[Fact]
-	public void SupportWinsRaiseDamageEveryThirdAndHealthWhileAMultipleOfFive()
+	public void SupportWinsRaiseDamageEveryThirdAndHealthOnlyEveryFifth()
 	{
 		PlayerPrefs.SetInt("completed_support_missions", 2);
 		MissionScene scene = Mission(1, GameConstants.MISSION_TYPE.SUPPORT_ZONE, true);
@@ -107,7 +107,7 @@ public class RuleTests : GameTest
 		Wait(80f);
 		Assert.True(scene.PlayerGUI.gameoverDialog.SuccessBg.activeInHierarchy);
 		Assert.InRange(PlayerPrefs.GetFloat("Support_DamageRequired"), 6f, 7f);
-		Assert.InRange(PlayerPrefs.GetFloat("Support_enemyHealth"), 12f, 14f);
+		Assert.Equal(10f, PlayerPrefs.GetFloat("Support_enemyHealth"));
 		Assert.Equal(2, PlayerPrefs.GetInt("Support_normal_kill"));
 		Assert.Equal(500f, PlayerPrefs.GetFloat("Support_missionSuccessPrice"));
 		Assert.Equal(1, PlayerPrefs.GetInt("3_support_mission_in_a_row"));

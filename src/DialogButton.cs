@@ -270,7 +270,6 @@ public class DialogButton : MonoBehaviour {
 		float newScaleXforText = ((localScaleY * DefaultScreenWidth) / DefaultScreenHeight) * screenWidth / screenHeight;
 		float newScaleYforImage = ((localScaleY * DefaultScreenHeight) / DefaultScreenWidth) * screenWidth / screenHeight;
 		float newScaleYforText = ((localScaleY * DefaultScreenWidth) / DefaultScreenHeight) * screenHeight / screenWidth;
-		float newScaleYforImage1 = ((localScaleY * DefaultScreenHeight) / DefaultScreenWidth) * screenHeight / screenWidth;
 		
 		//Checks if the button needs to be resized
 		if(MultiresScale){

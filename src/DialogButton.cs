@@ -64,7 +64,7 @@ public class DialogButton : MonoBehaviour {
 	void Start(){
 		
 		// importing sprite renderer component (which contains, sprite1 and sprite2).
-		render = (SpriteRenderer)gameObject.GetComponent<SpriteRenderer>().renderer;
+		render = gameObject.GetComponent<SpriteRenderer>();
 	}
 	
 	// reset to old position.

@@ -234,7 +234,7 @@ public class EnemySoldier : MonoBehaviour
 		this.agent.speed = 0f;
 		this.CrossFadeAnimation(this.idleAnimations[UnityEngine.Random.Range(0, this.idleAnimations.Length)].name, t);
 		// Random.Range with ints excludes the upper bound, so idling lasts 7 to 14 seconds.
-		this.stateChangeTimer.SetTimeDuration((float)UnityEngine.Random.Range(7, 15));
+		this.stateChangeTimer.SetTimeDuration(UnityEngine.Random.Range(7, 15));
 		this.stateChangeTimer.StartTimer();
 	}
 
@@ -262,7 +262,7 @@ public class EnemySoldier : MonoBehaviour
 		this.agent.SetDestination(position);
 		this.agent.speed = this.walkSpeed;
 		// Walking lasts 15 to 19 seconds before the timer may change the state again.
-		this.stateChangeTimer.SetTimeDuration((float)UnityEngine.Random.Range(15, 20));
+		this.stateChangeTimer.SetTimeDuration(UnityEngine.Random.Range(15, 20));
 		this.stateChangeTimer.StartTimer();
 	}
 

@@ -10,9 +10,9 @@ public class PauseDialog : BaseDialog
 	{
 		// Each lookup throws if a child with that exact name is missing, since GetComponent is
 		// called on the result of FindChild.
-		this.ResumeButton   = (DialogButton) this.transform.FindChild ("ResumeButton").GetComponent<DialogButton>();
-		this.HomeButton     = (DialogButton) this.transform.FindChild ("HomeButton").GetComponent<DialogButton>();
-		this.RestartButton  = (DialogButton) this.transform.FindChild ("RestartButton").GetComponent<DialogButton>();
+		this.ResumeButton   = this.transform.FindChild ("ResumeButton").GetComponent<DialogButton>();
+		this.HomeButton     = this.transform.FindChild ("HomeButton").GetComponent<DialogButton>();
+		this.RestartButton  = this.transform.FindChild ("RestartButton").GetComponent<DialogButton>();
 	}
 
 	/// <summary>

@@ -112,9 +112,6 @@ public class DialogButton : MonoBehaviour {
 			Ray ray = cam.ScreenPointToRay(Input.mousePosition);
 			RaycastHit hit;
 			
-			// Flips y into GUI coordinates; the value is not used below.
-			Vector2 point = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
-			
 			//Condition for android app
 			if(Application.platform == RuntimePlatform.Android){
 				// Every touch is checked, so a release by any finger ends the selection if one is
@@ -265,11 +262,7 @@ public class DialogButton : MonoBehaviour {
 		float localScaleX = transform.localScale.x;
 		float localScaleY = transform.localScale.y;
 		float newScaleXforImage = ((localScaleX * DefaultScreenHeight) / DefaultScreenWidth) * screenWidth / screenHeight;
-		// Only the Image results and the x position are applied; the Text values are computed but
-		// never assigned.
-		float newScaleXforText = ((localScaleY * DefaultScreenWidth) / DefaultScreenHeight) * screenWidth / screenHeight;
 		float newScaleYforImage = ((localScaleY * DefaultScreenHeight) / DefaultScreenWidth) * screenWidth / screenHeight;
-		float newScaleYforText = ((localScaleY * DefaultScreenWidth) / DefaultScreenHeight) * screenHeight / screenWidth;
 		
 		//Checks if the button needs to be resized
 		if(MultiresScale){

@@ -83,7 +83,6 @@ public class EnemyFireManager : MonoBehaviour {
 			return;
 		}
 		// set default all
-		float alpha = muzzleFlash.renderer.material.GetColor("_TintColor").a;
 		muzzleFlash.renderer.material.SetColor("_TintColor", muzzleFlashTintColor);
 		muzzleLight.GetComponent<Light>().enabled = false;
 		

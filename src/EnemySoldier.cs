@@ -126,8 +126,6 @@ public class EnemySoldier : MonoBehaviour
 
 	private GamePlay gameplayComponent;
 
-	private float pv;
-
 	private void Awake()
 	{
 		// Awake caches every component the other methods use without null checks, so a prefab
@@ -143,14 +141,11 @@ public class EnemySoldier : MonoBehaviour
 		this.gameManager = GameObject.Find("Game").GetComponent<GameLevelManager>();
 		this.components = base.transform.GetComponentsInChildren<Rigidbody>();
 		this.colliders = base.transform.GetComponentsInChildren<SphereCollider>();
-		int i = 0;
-		int num = this.components.Length;
-		while (i < num)
+		for (int i = 0; i < this.components.Length; i++)
 		{
 			// Child rigidbodies start kinematic so they follow the animation instead of falling
 			// under physics while the soldier is alive.
 			this.components[i].rigidbody.isKinematic = true;
-			i++;
 		}
 		this.CalculateHealthOffset();
 		this.agent.speed = this.walkSpeed;
@@ -184,8 +179,7 @@ public class EnemySoldier : MonoBehaviour
 		// its first preset state.
 		if (this.isAlerted)
 		{
-			string name = this.alertAnimations[0].name;
-			this.CrossFadeAnimation(name, 0.5f);
+			this.CrossFadeAnimation(this.alertAnimations[0].name, 0.5f);
 			this.agent.speed = 0f;
 			this.isAlerted = true;
 			this.stateChangeTimer.ResetTimer();
@@ -257,9 +251,8 @@ public class EnemySoldier : MonoBehaviour
 			}
 		}
 		this.CheckSpotAvailability();
-		Vector3 position = this.curSpot.transform.position;
 		this.CrossFadeAnimation(this.walkAnimation.name, 0.2f);
-		this.agent.SetDestination(position);
+		this.agent.SetDestination(this.curSpot.transform.position);
 		this.agent.speed = this.walkSpeed;
 		// Walking lasts 15 to 19 seconds before the timer may change the state again.
 		this.stateChangeTimer.SetTimeDuration(UnityEngine.Random.Range(15, 20));
@@ -283,9 +276,8 @@ public class EnemySoldier : MonoBehaviour
 				}
 			}
 		}
-		Vector3 position = this.curSpot.transform.position;
 		this.CrossFadeAnimation(this.runAnimation.name, 0.2f);
-		this.agent.SetDestination(position);
+		this.agent.SetDestination(this.curSpot.transform.position);
 		this.agent.speed = this.runSpeed;
 		this.fireManager.StopFire();
 	}
@@ -309,9 +301,8 @@ public class EnemySoldier : MonoBehaviour
 			}
 		}
 		this.CheckSpotAvailability();
-		Vector3 position = this.curSpot.transform.position;
 		this.CrossFadeAnimation(this.runAnimation.name, 0.2f);
-		this.agent.SetDestination(position);
+		this.agent.SetDestination(this.curSpot.transform.position);
 		this.agent.speed = this.runSpeed;
 	}
 
@@ -348,9 +339,8 @@ public class EnemySoldier : MonoBehaviour
 		}
 		this.prevSpot = this.curSpot;
 		this.curSpot.Occupy();
-		Vector3 position = this.curSpot.transform.position;
 		this.CrossFadeAnimation(this.runAnimation.name, 0.2f);
-		this.agent.SetDestination(position);
+		this.agent.SetDestination(this.curSpot.transform.position);
 		this.agent.speed = this.runSpeed;
 	}
 
@@ -374,7 +364,6 @@ public class EnemySoldier : MonoBehaviour
 		if (sqrMagnitude > 0f)
 		{
 			this.isPathStarted = true;
-			this.pv = sqrMagnitude;
 		}
 		// Arrival: the path was started, is complete and the agent has stopped; this runs once per
 		// move because isPathStarted is cleared.
@@ -479,8 +468,7 @@ public class EnemySoldier : MonoBehaviour
 		{
 			return;
 		}
-		string name = this.alertAnimations[0].name;
-		this.CrossFadeAnimation(name, 0.5f);
+		this.CrossFadeAnimation(this.alertAnimations[0].name, 0.5f);
 		this.agent.speed = 0f;
 		this.isAlerted = true;
 		this.stateChangeTimer.ResetTimer();
@@ -529,8 +517,7 @@ public class EnemySoldier : MonoBehaviour
 			this.fireManager.StopTimers();
 			this.fireManager.enabled = false;
 			this.fireManager.muzzleFlash.SetActive(false);
-			string name = this.deathAnimation.name;
-			this.CrossFadeAnimation(name, 0.4f);
+			this.CrossFadeAnimation(this.deathAnimation.name, 0.4f);
 		}
 	}
 
@@ -542,8 +529,7 @@ public class EnemySoldier : MonoBehaviour
 	{
 		if (!this.isDestroyed)
 		{
-			float num = this.Health - weaponPower;
-			if (num <= 0f)
+			if (this.Health - weaponPower <= 0f)
 			{
 				return true;
 			}
@@ -566,11 +552,11 @@ public class EnemySoldier : MonoBehaviour
 	private Timer CreateTimer(float delay_)
 	{
 		GameObject original = GameObject.FindGameObjectWithTag("Timer");
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(original, Vector3.zero, Quaternion.identity);
+		GameObject clone = (GameObject)UnityEngine.Object.Instantiate(original, Vector3.zero, Quaternion.identity);
 		// The clone's tag is cleared so later tag lookups still find the original template, not a
 		// clone.
-		gameObject.tag = string.Empty;
-		Timer timer = gameObject.GetComponent("Timer") as Timer;
+		clone.tag = string.Empty;
+		Timer timer = clone.GetComponent("Timer") as Timer;
 		timer.SetTimeDuration(delay_);
 		return timer;
 	}

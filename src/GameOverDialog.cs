@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 /// <summary>
@@ -123,32 +122,8 @@ public class GameOverDialog : BaseDialog
 			this.timeupObject.SetActive(true);
 			Vector3 localScale = this.timeupObject.transform.localScale;
 			this.timeupObject.transform.eulerAngles = Vector3.zero;
-			iTween.PunchScale(this.timeupObject, iTween.Hash(new object[]
-			{
-				"x",
-				localScale.x,
-				"y",
-				localScale.y,
-				"z",
-				1,
-				"time",
-				1f
-			}));
-			iTween.ScaleTo(this.timeupObject, iTween.Hash(new object[]
-			{
-				"x",
-				0,
-				"y",
-				0,
-				"z",
-				1,
-				"time",
-				0.6f,
-				"delay",
-				2,
-				"easetype",
-				iTween.EaseType.easeInBack
-			}));
+			iTween.PunchScale(this.timeupObject, iTween.Hash("x", localScale.x, "y", localScale.y, "z", 1, "time", 1f));
+			iTween.ScaleTo(this.timeupObject, iTween.Hash("x", 0, "y", 0, "z", 1, "time", 0.6f, "delay", 2, "easetype", iTween.EaseType.easeInBack));
 		}
 		else
 		{

@@ -207,8 +207,7 @@ public class GamePlay : MonoBehaviour
 	public void CalculateTime ()
 	{
 		seconds = gameTimer.GetElapsedTime ();
-		int x = ss - seconds;
-		if (x == 0) {
+		if (ss - seconds == 0) {
 			if (mm != 0) {
 				ss = ss + 60;
 				mm--;

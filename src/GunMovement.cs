@@ -60,10 +60,6 @@ public class GunMovement : MonoBehaviour {
 								fingerId = -1;
 						}
 				}
-		
-			for (int i = 0; i < count; i++) {
-						Touch touch = Input.GetTouch (i);
-				}
 				
 				if (Application.platform != RuntimePlatform.IPhonePlayer) { // edit platform to test on PC/mac
 						

@@ -39,6 +39,5 @@ public class ItweenMoveTest : MonoBehaviour {
 			
 			percentage+=finalSpeed;
 		}
-		Vector3 look = iTween.PointOnPath(path,percentage+0.1f);
 	}
 }

@@ -106,9 +106,7 @@ public class JoyStick : MonoBehaviour {
 		
 		float distance;
 		plane.Raycast(ray, out distance);
-		Vector3 x 			=	ray.GetPoint(distance);
-		
-		Vector3 v3Pos 		=	x + v3Offset ;
+		Vector3 v3Pos 		=	ray.GetPoint(distance) + v3Offset ;
 		
 		Vector3 V3Direction =	v3Pos - oldPosition;
 

@@ -5,8 +5,6 @@ public class RateUsDialog : MonoBehaviour {
     public DialogButton RateLaterButton;
 	public GameObject Background;
 
-    public RateUsDialog() { }
-
     private void Start() {
         RateUsButton = transform.FindChild("RateNowButton").GetComponent<DialogButton>();
         RateLaterButton = transform.FindChild("RateLaterButton").GetComponent<DialogButton>();

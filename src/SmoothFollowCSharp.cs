@@ -48,15 +48,13 @@ public class SmoothFollowCSharp : MonoBehaviour {
 		float currentRotationAngle = transform.eulerAngles.y;
 		float currentHeight = transform.position.y;
 		// SmoothDampAngle wraps at 360, so easing from 350 to 10 turns 20 degrees, not 340.
-		float angle = Mathf.SmoothDampAngle(transform.eulerAngles.y, wantedRotationAngle, ref cVel, time);
-		currentRotationAngle = angle;
+		currentRotationAngle = Mathf.SmoothDampAngle(transform.eulerAngles.y, wantedRotationAngle, ref cVel, time);
 		// Closes heightDamping × deltaTime of the gap per frame: 2 at 60 fps is about 3.3%.
 		currentHeight = Mathf.Lerp (currentHeight, wantedHeight, heightDamping * Time.deltaTime);
 		Quaternion currentRotation = Quaternion.Euler (0, currentRotationAngle, 0);
 		transform.position = target.position;
 		// Yaw 0 and distance 10 place the camera 10 units toward −z from the car.
-		Vector3 direction = transform.position - currentRotation*Vector3.forward*distance;
-		transform.position = direction;
+		transform.position = transform.position - currentRotation*Vector3.forward*distance;
 		transform.position = new Vector3(transform.position.x, currentHeight, transform.position.z);
 		transform.LookAt (target);
 	}

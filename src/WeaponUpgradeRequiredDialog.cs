@@ -45,7 +45,7 @@ public class WeaponUpgradeRequiredDialog : MonoBehaviour {
 		for(int i=0;i<BriefTextSpriteArray.Length;i++){
 			BriefTextSpriteArray[i].gameObject.SetActive(false);
 		}
-		(text).text = value;
+		text.text = value;
 		// Re-enabled on every call because a previous Show may have hidden it.
 		ContinueButton.gameObject.SetActive(true);
 		if(isContinueButtonEnabled)

@@ -3,7 +3,7 @@ using System.Collections;
 
 /// <summary>
 /// Slow-motion bullet that flies to the enemy picked by setTargetObject, then kills it, spawns
-/// blood and restores time scale through iTween calls to f1.
+/// blood and restores time scale through iTween calls to SetTimeScale.
 /// </summary>
 public class Bullet : MonoBehaviour {
 	public UnityEngine.GameObject targetEnemy;
@@ -204,9 +204,9 @@ public class Bullet : MonoBehaviour {
 		// Two time-scale tweens that ignore time scale: first down to 0.01 over 0.3 s, then after
 		// 1.4 s from 0.3 back to normal speed.
 		iTween.ValueTo(transform.gameObject, iTween.Hash("from", Time.timeScale, "to", 0.01f, "time", 0.3f,
-		                                                 "onupdate", "f1", "ignoretimescale", true));
+		                                                 "onupdate", "SetTimeScale", "ignoretimescale", true));
 		iTween.ValueTo(transform.gameObject, iTween.Hash("from", 0.3f, "to", 1, "delay", 1.4f, "time", 0.05f,
-		                                                 "onupdate", "f1", "ignoretimescale", true));
+		                                                 "onupdate", "SetTimeScale", "ignoretimescale", true));
 		
 		// enemySoldier is only set when targetEnemy exists, so a hit without a target fails here.
 		Debug.Log("Death Reason " + enemySoldier.deathReason);
@@ -226,8 +226,8 @@ public class Bullet : MonoBehaviour {
 		}
 	}
 
-	// iTween f1 function
-	public void f1(float value){
+	// iTween's onupdate callback for the time-scale tweens
+	public void SetTimeScale(float value){
 		Time.timeScale = value;
 	}
 

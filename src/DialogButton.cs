@@ -117,11 +117,11 @@ public class DialogButton : MonoBehaviour {
 				// Every touch is checked, so a release by any finger ends the selection if one is
 				// held.
 				for(int i = 0; i < Input.touchCount; i++){
-					Touch fingerOne = Input.GetTouch(i);
-					ray = cam.ScreenPointToRay(fingerOne.position);
+					Touch touch = Input.GetTouch(i);
+					ray = cam.ScreenPointToRay(touch.position);
 					
 					// if this finger touch at this button
-					if(fingerOne.phase == TouchPhase.Began){
+					if(touch.phase == TouchPhase.Began){
 						// A press counts only when the 100-unit ray hits this object's own
 						// collider.
 						if(Physics.Raycast(ray, out hit, 100.0f) && hit.collider.transform == transform){
@@ -139,7 +139,7 @@ public class DialogButton : MonoBehaviour {
 								               "easetype", iTween.EaseType.easeOutElastic));
 							}
 						}
-					}else if (fingerOne.phase == TouchPhase.Moved && selected && !disabled ){
+					}else if (touch.phase == TouchPhase.Moved && selected && !disabled ){
 						// While the finger stays on the button it is kept in the pressed size;
 						// isTouchDown is false only after a release, giving the normal size.
 						if(Physics.Raycast(ray, out hit, 100.0f) && selected == hit.collider.transform ){
@@ -157,7 +157,7 @@ public class DialogButton : MonoBehaviour {
 							}
 						}
 						
-					}else if(fingerOne.phase == TouchPhase.Ended && selected){
+					}else if(touch.phase == TouchPhase.Ended && selected){
 						
 						if(isTouchDown){
 							

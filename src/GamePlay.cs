@@ -219,10 +219,10 @@ public class GamePlay : MonoBehaviour
 	public void ObjectHit(WeaponBehavior weaponBehaviour_, RaycastHit hit,  GameObject BulletPrefab, GameObject scopeSprite)
 	{
 		WeaponBehaviourComponent = weaponBehaviour_;
-		Transform temp = hit.collider.transform.root;
+		Transform hitRoot = hit.collider.transform.root;
 		Debug.Log("Hit: " + hit.collider.transform.name);
 
-		if(temp.tag == "EnemySoldier")
+		if(hitRoot.tag == "EnemySoldier")
 		{
 			bool isHeadShot = false;			
 			EnemySoldier EnemyReference = hit.collider.transform.root.GetComponent<EnemySoldier>();
@@ -322,13 +322,13 @@ public class GamePlay : MonoBehaviour
 					{
 						// Every enemy is paused while the bullet flies; the target is paused last,
 						// after this loop.
-						if(ListEnemy[j].transform != temp)
+						if(ListEnemy[j].transform != hitRoot)
 						{
 							ListEnemy[j].GetComponent<EnemySoldier>().Pause();
 						}
 					}
 					
-					temp.GetComponent<EnemySoldier>().Pause();
+					hitRoot.GetComponent<EnemySoldier>().Pause();
 
 
 					StartCoroutine(MissionComplete(10f));
@@ -389,7 +389,7 @@ public class GamePlay : MonoBehaviour
 	/// </summary>
 	public bool CheckSpecialCase()
 	{
-		bool destroyObject = true;
+		bool noneLeft = true;
 		GameObject[] ListEnemy = GameObject.FindGameObjectsWithTag("EnemySoldier");
 		for(int j = 0 ; j < ListEnemy.Length ; j++)
 		{
@@ -397,12 +397,12 @@ public class GamePlay : MonoBehaviour
 			{
 				if (ListEnemy [j].GetComponent<EnemySoldier> ().isDestroyed == false) {
 					if (ListEnemy [j].GetComponent<EnemySoldier> ().isDestroyEmmediately == false) {
-						destroyObject = false;
+						noneLeft = false;
 					}
 				}
 			}
 		}
-		return destroyObject;
+		return noneLeft;
 	}
 	
 	public void EnemyOnDestroyCallback()
@@ -439,7 +439,7 @@ public class GamePlay : MonoBehaviour
 		else
 		{
 			// The mission also fails when no enemy is left alive that could still be killed.
-			bool destroyObject = false;
+			bool anyLeft = false;
 			GameObject[] ListEnemy = GameObject.FindGameObjectsWithTag("EnemySoldier");
 			for(int j = 0 ; j < ListEnemy.Length ; j++)
 			{
@@ -448,12 +448,12 @@ public class GamePlay : MonoBehaviour
 					EnemySoldier enemyScript = ListEnemy[j].GetComponent<EnemySoldier>();
 					if(enemyScript.isDestroyed == false && enemyScript.isDestroyEmmediately == false)
 					{
-						destroyObject = true;
+						anyLeft = true;
 					}
 				}
 			}
 			
-			if(destroyObject == false)
+			if(anyLeft == false)
 			{
 				GameConstants.isGameOver = true;
 
@@ -588,11 +588,11 @@ public class GamePlay : MonoBehaviour
 	private Timer CreateTimer(float delay_)
 	{
 		GameObject prefab = GameObject.FindGameObjectWithTag("Timer");
-		GameObject temp = (GameObject)Instantiate(prefab, Vector3.zero, Quaternion.identity);
+		GameObject clone = (GameObject)Instantiate(prefab, Vector3.zero, Quaternion.identity);
 		// The tag is cleared on the copy so that later calls to FindGameObjectWithTag("Timer")
 		// still return the prefab.
-		temp.tag = string.Empty;
-		Timer timer = (Timer)temp.GetComponent("Timer");
+		clone.tag = string.Empty;
+		Timer timer = (Timer)clone.GetComponent("Timer");
 		timer.SetTimeDuration(delay_);
 		return timer;
 	}

@@ -141,7 +141,7 @@ public class InAppSceneScript : MonoBehaviour {
 
 	void OnMarketPurchase (Soomla.Store.PurchasableVirtualItem pvi, string payLoad, System.Collections.Generic.Dictionary<string, string> extras) {
 		string pid = pvi.ID.Trim();
-		string prductname = string.Empty;
+		string productName = string.Empty;
 		for(int i=0; i<table.Count; i++)
 		{
 			StoreProduct product = (StoreProduct)table[i];
@@ -149,16 +149,16 @@ public class InAppSceneScript : MonoBehaviour {
 			{
 				if(GoldPriceObject.gameObject.activeSelf){
 					try{
-						prductname=pid.Substring((package.Length+1), pid.Length-package.Length-1);
-						FlurryAgent.Instance.logEvent("Purchased: "+prductname);
+						productName=pid.Substring((package.Length+1), pid.Length-package.Length-1);
+						FlurryAgent.Instance.logEvent("Purchased: "+productName);
 					}catch(System.Exception){
 					}
 					PlayerPrefs.SetInt("totalgold",(PlayerPrefs.GetInt("totalgold")+product.points));
 				}
 				else if(CashPriceObject.gameObject.activeSelf){
 					try{
-						prductname=pid.Substring((package.Length+1), pid.Length-package.Length-1);
-						FlurryAgent.Instance.logEvent("Purchased: "+prductname);
+						productName=pid.Substring((package.Length+1), pid.Length-package.Length-1);
+						FlurryAgent.Instance.logEvent("Purchased: "+productName);
 					}catch(System.Exception){
 					}
 					PlayerPrefs.SetInt("totalcash", PlayerPrefs.GetInt("totalcash") + product.points);

@@ -5,7 +5,7 @@ public class JoyStick : MonoBehaviour {
 	public float radius = 3;
 	Vector3 oldPosition;
 	
-	float fingerId = -1;
+	int fingerId = -1;
 	
 	public GameObject      cameraObject;
 	

@@ -23,9 +23,9 @@ public class MainMenuScript : MonoBehaviour {
 	}
 	
 	void Start () {
-		SignInButton.TouchDown_Click_Event +=SignindButton_OnClickListener;
+		SignInButton.TouchDown_Click_Event +=SignInButton_OnClickListener;
 		AchievementButton.TouchDown_Click_Event += AchievementButton_OnClickListener;
-		SignindButton_OnClickListener(null);
+		SignInButton_OnClickListener(null);
 
 		TutorialButtons[0].SetActive(false);
 		TutorialButtons[1].SetActive(false);
@@ -83,7 +83,7 @@ public class MainMenuScript : MonoBehaviour {
 		}
 	}	
 	
-	public void SignindButton_OnClickListener(GameObject sender) {
+	public void SignInButton_OnClickListener(GameObject sender) {
 		if(Application.platform == RuntimePlatform.Android)
 		{
 			sceneSwitcher.PlayButtonClickSound();

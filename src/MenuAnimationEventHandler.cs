@@ -13,14 +13,14 @@ public class MenuAnimationEventHandler : MonoBehaviour {
 		}
 	}
 
-	private float radious =30f;
+	private float radius =30f;
 	public void AdjustRestrictedPosition(){
 		if(Vector3.Distance(transform.localPosition, target.localPosition)>10f)
 		{
 			float distance =Vector3.Distance(target.transform.position,transform.position);
-			if(distance>radious || distance<radious-1f){
+			if(distance>radius || distance<radius-1f){
 				Vector3 v3 = (target.transform.position-transform.position).normalized;
-				v3*=(distance-radious);
+				v3*=(distance-radius);
 				transform.position=Vector3.Slerp(transform.position, transform.position+v3, 1f);
 			}
 		}

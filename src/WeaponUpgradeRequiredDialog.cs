@@ -39,7 +39,7 @@ public class WeaponUpgradeRequiredDialog : MonoBehaviour {
 		transform.gameObject.SetActive(false);
 	}
 	
-	public void Show(BriefTypeEnum e, string value, bool isContinueButtonEnabled)
+	public void Show(BriefTypeEnum briefType, string value, bool isContinueButtonEnabled)
 	{
 		transform.gameObject.SetActive(true);
 		for(int i=0;i<BriefTextSpriteArray.Length;i++){
@@ -59,7 +59,7 @@ public class WeaponUpgradeRequiredDialog : MonoBehaviour {
 			// With no continue option, the upgrade button moves into the continue button's slot.
 			UpgradeNowButton.transform.localPosition = ContinueButtonPosition;
 		}	
-		switch(e)
+		switch(briefType)
 		{
 		case BriefTypeEnum.Damage:
 			// Sprite order must match the enum: 0 damage, 1 accuracy, 2 clip size, 3 zoom; fewer

@@ -10,9 +10,9 @@ public class XMLParser : MonoBehaviour {
 		doc.LoadXml(asset.text);
 		
 		// Only the first SurvivalMode/Level match is read; each child's text is logged.
-		XmlNode man = doc.SelectNodes("SurvivalMode/Level")[0];
-		for (int i = 0; i < man.ChildNodes.Count; i++) {
-			Debug.Log("-"+man.ChildNodes.Item(i).InnerText);
+		XmlNode level = doc.SelectNodes("SurvivalMode/Level")[0];
+		for (int i = 0; i < level.ChildNodes.Count; i++) {
+			Debug.Log("-"+level.ChildNodes.Item(i).InnerText);
 		}
 	}
 	

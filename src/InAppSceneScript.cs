@@ -14,7 +14,7 @@ public class InAppSceneScript : MonoBehaviour {
 	public  enum SceneEnum{
 		MainMenu,				// Main Menu Scene			
 		WeaponSelectionMain,	// Weapon Selection SubScene 1
-		WeaponSelectionTypeSelection, // Weapon Selectionn SubScene 2
+		WeaponSelectionTypeSelection, // Weapon Selection SubScene 2
 		WeaponSelection,		// Weapon Selection Scene
 		RegionSelection,		// Mission Selection Scene
 		WeaponUpgrade

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The menu jobs, in the example's menu scene.
+/// What the menu does, in the example's menu scene.
 /// </summary>
 public class MenuTests : GameTest
 {

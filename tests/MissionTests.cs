@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The mission jobs, played in the example's mission scene with clicks, drags and keys.
+/// What a mission does, played in the example's mission scene with clicks, drags and keys.
 /// </summary>
 public class MissionTests : GameTest
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules the jobs rest on: kill accounting, the clock, escapes, support difficulty, soldiers'
+/// The rules the game rests on: kill accounting, the clock, escapes, support difficulty, soldiers'
 /// health, timers and buttons.
 /// </summary>
 public class RuleTests : GameTest
